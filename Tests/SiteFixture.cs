@@ -49,7 +49,7 @@ namespace Tests
 
         public string Url { get; private set; }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Process.Start("kill", "-TERM " + _server.Id).WaitForExit();
             _server.WaitForExit(30000);

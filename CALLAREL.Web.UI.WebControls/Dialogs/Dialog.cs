@@ -62,7 +62,10 @@ namespace CALLAREL.Web.UI.WebControls.Dialogs
             DialogPropertyCollection.Add("id", ModalPopupBehaviorId);
             DialogPropertyCollection.Add("PopupControlID", this.ClientID);
             DialogPropertyCollection.Add("dynamicControlID", this.ClientID + "_content");
-            DialogPropertyCollection.Add("CancelControlID", this.ClientID + "_close_top");
+            if (ShowTitlebarCloseButton)
+            {
+                DialogPropertyCollection.Add("CancelControlID", this.ClientID + "_close_top");
+            }
             
             // A value of -1 is the unset default, so no X or Y is sent and positioning is left to
             // the client.
@@ -207,27 +210,30 @@ namespace CALLAREL.Web.UI.WebControls.Dialogs
             writer.RenderEndTag();   // Close the header tag (H1)
 
 
-            // Close Button in the title bar
-            writer.AddAttribute(HtmlTextWriterAttribute.Id, this.ClientID + "_close_top");
-            writer.AddAttribute(HtmlTextWriterAttribute.Class, "close");
-            writer.AddAttribute(HtmlTextWriterAttribute.Alt, CloseButtonToolTip);
-            // A text button is used only when text is set and no image is set. Otherwise an image
-            // input is rendered, using the embedded close.gif when CloseButtonImage is empty.
-            if (!string.IsNullOrEmpty(CloseButtonText) && string.IsNullOrEmpty(CloseButtonImage))
+            if (ShowTitlebarCloseButton)
             {
-                writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
-                writer.AddAttribute(HtmlTextWriterAttribute.Value, CloseButtonText);
-            }
-            else
-            {
-                writer.AddAttribute(HtmlTextWriterAttribute.Type, "image");
-                string imgSrc = string.IsNullOrEmpty(CloseButtonImage) ? Page.ClientScript.GetWebResourceUrl(typeof(Dialog), "CALLAREL.Web.UI.WebControls.Dialogs.close.gif") : CloseButtonImage;
-                writer.AddAttribute(HtmlTextWriterAttribute.Src, imgSrc);
-            }
+                // Close Button in the title bar
+                writer.AddAttribute(HtmlTextWriterAttribute.Id, this.ClientID + "_close_top");
+                writer.AddAttribute(HtmlTextWriterAttribute.Class, "close");
+                writer.AddAttribute(HtmlTextWriterAttribute.Alt, CloseButtonToolTip);
+                // A text button is used only when text is set and no image is set. Otherwise an image
+                // input is rendered, using the embedded close.gif when CloseButtonImage is empty.
+                if (!string.IsNullOrEmpty(CloseButtonText) && string.IsNullOrEmpty(CloseButtonImage))
+                {
+                    writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
+                    writer.AddAttribute(HtmlTextWriterAttribute.Value, CloseButtonText);
+                }
+                else
+                {
+                    writer.AddAttribute(HtmlTextWriterAttribute.Type, "image");
+                    string imgSrc = string.IsNullOrEmpty(CloseButtonImage) ? Page.ClientScript.GetWebResourceUrl(typeof(Dialog), "CALLAREL.Web.UI.WebControls.Dialogs.close.gif") : CloseButtonImage;
+                    writer.AddAttribute(HtmlTextWriterAttribute.Src, imgSrc);
+                }
 
-            writer.RenderBeginTag(HtmlTextWriterTag.Input);   // Close button
+                writer.RenderBeginTag(HtmlTextWriterTag.Input);   // Close button
 
-            writer.RenderEndTag(); // end of close button
+                writer.RenderEndTag(); // end of close button
+            }
 
             writer.RenderEndTag();   // Close the title bar container
 

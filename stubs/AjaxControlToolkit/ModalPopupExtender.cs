@@ -2,6 +2,8 @@
 using System.ComponentModel;
 using System.Web.UI;
 
+[assembly: WebResource("AjaxControlToolkit.ModalPopupBehavior.js", "text/javascript")]
+
 namespace AjaxControlToolkit
 {
     /// <summary>

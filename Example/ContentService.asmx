@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ContentService.asmx.cs" Class="Example.ContentService" %>
