@@ -10,6 +10,10 @@
         .dialog .close { float: right; border: 1px solid #555; }
         .dialog iframe { height: 8em; }
         .background { background: #000; opacity: 0.4; }
+        #MenuList > li { display: inline-block; position: relative; width: 10em; }
+        .menu { position: absolute; margin: 0; padding: 0; list-style: none; background: #eee; border: 1px solid #999; }
+        .menu-item { padding: 0.2em 0.5em; }
+        .menu-item-hover { background: #ccf; }
     </style>
 </head>
 <body>
@@ -56,6 +60,12 @@
         </asp:Panel>
         <cc:DialogExtender ID="DialogExtender1" runat="server" TargetControlID="OpenPanelButton" PopupControlID="Panel1"
             CancelControlID="ClosePanelButton" BackgroundCssClass="background" />
+
+        <h2>HierList and MenuExtender</h2>
+        <asp:XmlDataSource ID="MenuData" runat="server" DataFile="~/Menu.xml" />
+        <cc:HierList ID="MenuList" runat="server" DataSourceID="MenuData" OnItemClicked="MenuList_ItemClicked" />
+        <cc:MenuExtender ID="MenuExtender1" runat="server" TargetControlID="MenuList" HideDelaySeconds="1.2"
+            MenuCssClass="menu" ItemCssClass="menu-item" ItemHoverCssClass="menu-item-hover" />
     </form>
 </body>
 </html>

@@ -15,5 +15,8 @@ namespace Example
         protected global::System.Web.UI.HtmlControls.HtmlInputButton OpenPanelButton;
         protected global::System.Web.UI.WebControls.Panel Panel1;
         protected global::CALLAREL.Web.UI.WebControls.DialogExtender DialogExtender1;
+        protected global::System.Web.UI.WebControls.XmlDataSource MenuData;
+        protected global::CALLAREL.Web.UI.WebControls.HierList MenuList;
+        protected global::CALLAREL.Web.UI.WebControls.MenuExtender MenuExtender1;
     }
 }

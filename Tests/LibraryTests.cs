@@ -25,6 +25,36 @@ namespace Tests
         }
     }
 
+    public class DialogClientStateTests
+    {
+        private class StateDialog : Dialog
+        {
+            public Dictionary<string, object> State { get { return ClientStateCollection; } }
+
+            public void Load(string clientState) { LoadClientState(clientState); }
+
+            public string Save() { return SaveClientState(); }
+        }
+
+        [Fact]
+        public void ClientStateRoundTripsWithTheTypesItWasSavedWith()
+        {
+            var dialog = new StateDialog();
+            Assert.Equal("{\"show\": false}", dialog.Save());
+
+            dialog.Load("{\"show\": true, \"count\": 3, \"mark\": \"x\", \"name\": \"abc\"}");
+            Assert.Equal(true, dialog.State["show"]);
+            Assert.Equal(3, dialog.State["count"]);
+            Assert.Equal('x', dialog.State["mark"]);
+            Assert.Equal("abc", dialog.State["name"]);
+            Assert.Equal("{\"show\": true, \"count\": 3, \"mark\": \"x\", \"name\": \"abc\"}", dialog.Save());
+
+            dialog.Show();
+            dialog.Load("{\"show\": false}");
+            Assert.Equal(false, dialog.State["show"]);
+        }
+    }
+
     public class TabStripTests
     {
         private static TabStrip CreateStrip()

@@ -50,6 +50,8 @@ namespace Tests
             Assert.Contains("The second section", page);
             Assert.DoesNotContain("The first section", page);
             Assert.DoesNotContain("The third section", page);
+            Assert.Contains("class=\"tab selected\">Second<", page);
+            Assert.Contains("class=\"tab\">First<", page);
         }
 
         [Fact]

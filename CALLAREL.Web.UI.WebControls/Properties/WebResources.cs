@@ -6,3 +6,4 @@ using System.Web.UI;
 [assembly: WebResource("CALLAREL.Web.UI.WebControls.Dialogs.IFrameDialogControl.js", "text/javascript")]
 [assembly: WebResource("CALLAREL.Web.UI.WebControls.Dialogs.FlexibleDialogControl.js", "text/javascript")]
 [assembly: WebResource("CALLAREL.Web.UI.WebControls.Dialogs.close.gif", "image/gif")]
+[assembly: WebResource("CALLAREL.Web.UI.WebControls.MenuBehavior.js", "text/javascript")]

@@ -1,13 +1,16 @@
+using System.Diagnostics;
+using System.Text.RegularExpressions;
 using OpenQA.Selenium;
+using OpenQA.Selenium.Interactions;
 using Xunit;
 
 namespace Tests
 {
-    public class DialogBrowserTests : IClassFixture<ExampleSite>
+    public class ExampleSiteTests : IClassFixture<ExampleSite>
     {
         private readonly ExampleSite _site;
 
-        public DialogBrowserTests(ExampleSite site)
+        public ExampleSiteTests(ExampleSite site)
         {
             _site = site;
         }
@@ -93,6 +96,42 @@ namespace Tests
             Assert.True(Shown("Panel1"));
             Click("ClosePanelButton");
             Assert.False(Shown("Panel1"));
+        }
+
+        [Fact]
+        public void HierListRendersTheXmlAndRaisesItemClickedFromViewState()
+        {
+            const string nested = @">Fruit</a><ul>\s*<li><a [^>]*>Apple</a></li><li><a [^>]*>Pear</a></li>\s*</ul></li>"
+                + @"<li><a [^>]*>Vegetables</a><ul>\s*<li><a [^>]*>Carrot</a></li><li><a [^>]*>Leek</a></li>\s*</ul></li>";
+            string page = _site.Get("Default.aspx");
+            Assert.Matches(nested, page);
+
+            page = _site.PostBack("Default.aspx", page, "Apple");
+            Assert.Matches("id=\"Dialog1_content\"[^>]*>\\s*Apple\\s*<", page);
+            Assert.Matches(nested, page);
+
+            page = _site.PostBack("Default.aspx", page, "Leek");
+            Assert.Matches("id=\"Dialog1_content\"[^>]*>\\s*Leek\\s*<", page);
+        }
+
+        [Fact]
+        public void MenuOpensOnPointingAndHidesAfterTheDelay()
+        {
+            var driver = _site.Open("Default.aspx");
+            IWebElement fruits = driver.FindElement(By.XPath("//ul[@id='MenuList']/li[1]/ul"));
+            Assert.False(fruits.Displayed);
+
+            new Actions(driver).MoveToElement(driver.FindElement(By.LinkText("Fruit"))).Perform();
+            Assert.True(fruits.Displayed);
+            IWebElement apple = fruits.FindElement(By.XPath("li[1]"));
+            new Actions(driver).MoveToElement(apple).Perform();
+            Assert.Equal("menu-item menu-item-hover", apple.GetAttribute("class"));
+
+            new Actions(driver).MoveToElement(driver.FindElement(By.TagName("h2"))).Perform();
+            var left = Stopwatch.StartNew();
+            Assert.True(fruits.Displayed);
+            ExampleSite.WaitFor(() => !fruits.Displayed);
+            Assert.InRange(left.ElapsedMilliseconds, 1000, 5000);
         }
     }
 }
