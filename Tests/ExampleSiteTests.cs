@@ -127,8 +127,8 @@ namespace Tests
             new Actions(driver).MoveToElement(apple).Perform();
             Assert.Equal("menu-item menu-item-hover", apple.GetAttribute("class"));
 
-            new Actions(driver).MoveToElement(driver.FindElement(By.TagName("h2"))).Perform();
             var left = Stopwatch.StartNew();
+            new Actions(driver).MoveToElement(driver.FindElement(By.TagName("h2"))).Perform();
             Assert.True(fruits.Displayed);
             ExampleSite.WaitFor(() => !fruits.Displayed);
             Assert.InRange(left.ElapsedMilliseconds, 1000, 5000);
