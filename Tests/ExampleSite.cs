@@ -39,7 +39,7 @@ namespace Tests
         public IWebDriver Open(string path)
         {
             Driver.Navigate().GoToUrl(Url + path);
-            WaitFor(() => (bool)((IJavaScriptExecutor)Driver).ExecuteScript("return typeof Sys !== 'undefined' && Sys.Application.get_isInitialized();"));
+            WaitForClientComponents();
             return Driver;
         }
 
@@ -55,6 +55,11 @@ namespace Tests
                 try { return form.Displayed && false; }
                 catch (StaleElementReferenceException) { return true; }
             });
+            WaitForClientComponents();
+        }
+
+        private void WaitForClientComponents()
+        {
             WaitFor(() => (bool)((IJavaScriptExecutor)Driver).ExecuteScript("return typeof Sys !== 'undefined' && Sys.Application.get_isInitialized();"));
         }
 

@@ -102,15 +102,16 @@ AjaxControlToolkit.ModalPopupBehavior.prototype = {
     },
 
     _onResize: function () {
-        var mode = AjaxControlToolkit.ModalPopupRepositionMode;
-        if (this._shown && (this._repositionMode == mode.RepositionOnWindowResize || this._repositionMode == mode.RepositionOnWindowResizeAndScroll)) {
-            this._layout();
-        }
+        this._reposition(AjaxControlToolkit.ModalPopupRepositionMode.RepositionOnWindowResize);
     },
 
     _onScroll: function () {
-        var mode = AjaxControlToolkit.ModalPopupRepositionMode;
-        if (this._shown && (this._repositionMode == mode.RepositionOnWindowScroll || this._repositionMode == mode.RepositionOnWindowResizeAndScroll)) {
+        this._reposition(AjaxControlToolkit.ModalPopupRepositionMode.RepositionOnWindowScroll);
+    },
+
+    // Lays the shown popup out again when repositionMode asks for it on this kind of change.
+    _reposition: function (mode) {
+        if (this._shown && (this._repositionMode == mode || this._repositionMode == AjaxControlToolkit.ModalPopupRepositionMode.RepositionOnWindowResizeAndScroll)) {
             this._layout();
         }
     },
