@@ -541,10 +541,9 @@ namespace CALLAREL.Web.UI.WebControls
                         INavigateUIData menuData = (INavigateUIData) obj;
                         itemText = menuData.Name;
                         itemValue = menuData.Value;
+                        // Items stay selectable: one with a URL renders as a link to it, one
+                        // without posts back.
                         navigateUrl = menuData.NavigateUrl;
-                        // An item with a URL renders as a link, so only items without one are
-                        // marked selectable.
-                        selectable = string.IsNullOrEmpty (navigateUrl);
                         toolTip = menuData.Description;
                     }
                     
@@ -644,13 +643,15 @@ namespace CALLAREL.Web.UI.WebControls
                             }
                             if (string.IsNullOrEmpty (binding.EnabledField) == false) {
                                 bool temp;
-                                if (!bool.TryParse(binding.EnabledField, out temp))
+                                if (!bool.TryParse(iterator.Current.GetAttribute(binding.EnabledField, ""), out temp))
                                     enabled = binding.Enabled ?? true;
+                                else enabled = temp;
                             }
                             if (string.IsNullOrEmpty(binding.SelectableField) == false) {
                                 bool temp;
-                                if (!bool.TryParse(binding.SelectableField, out temp))
+                                if (!bool.TryParse(iterator.Current.GetAttribute(binding.SelectableField, ""), out temp))
                                     selectable = binding.Selectable ?? true;
+                                else selectable = temp;
                             }
                         }
                     }
@@ -740,7 +741,7 @@ namespace CALLAREL.Web.UI.WebControls
                     }
                 }
             }
-            return binding.Enabled;
+            return null;
         }
         
         /// <summary>

@@ -1,4 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Xml;
 using CALLAREL.Web.UI.WebControls;
 using CALLAREL.Web.UI.WebControls.Dialogs;
 using Xunit;
@@ -93,6 +98,109 @@ namespace Tests
 
             Assert.True(strip.Items[0].Selected);
             Assert.False(strip.Items[1].Selected);
+        }
+    }
+
+    public class DialogShowTests
+    {
+        [Fact]
+        public void IFrameDialogShowTakesTheCaptionAsTitleAndTheTextAsBody()
+        {
+            var dialog = new IFrameDialog();
+            dialog.Show("Body text", "Caption text", "Frame.aspx?x=1");
+            Assert.Equal("Caption text", dialog.Title);
+            Assert.Equal("Body text", dialog.Content);
+        }
+
+        [Fact]
+        public void ShowWithContentRendersADialogThatTheFirstRequestHid()
+        {
+            // As OnPreRender leaves a dialog disabled in markup, and view state brings it back.
+            var dialog = new Dialog { Enabled = false, Visible = false };
+            dialog.Show("Was disabled", "Opened on a postback");
+            Assert.True(dialog.Visible);
+        }
+    }
+
+    public class HierListBindingTests
+    {
+        private const string Xml = "<menu><item text='On' value='on' enabled='true' /><item text='Off' value='off' enabled='false' /></menu>";
+
+        private static HierList Bind(object dataSource, HierListItemBinding binding)
+        {
+            var page = new Page();
+            var list = new HierList { ID = "List" };
+            if (binding != null) list.DataBindings.Add(binding);
+            page.Controls.Add(list);
+            if (dataSource is Control)
+            {
+                page.Controls.Add((Control)dataSource);
+                list.DataSourceID = ((Control)dataSource).ID;
+            }
+            else
+            {
+                list.DataSource = dataSource;
+            }
+            list.DataBind();
+            return list;
+        }
+
+        private static XmlDataSource XmlSource()
+        {
+            return new XmlDataSource { ID = "Source", Data = Xml, EnableCaching = false };
+        }
+
+        [Fact]
+        public void XmlDocumentAndXmlDataSourceTakeEnabledFromTheAttribute()
+        {
+            var document = new XmlDocument();
+            document.LoadXml(Xml);
+            foreach (object source in new object[] { document, XmlSource() })
+            {
+                var list = Bind(source, new HierListItemBinding { DataMember = "item", TextField = "text", ValueField = "value", EnabledField = "enabled" });
+                Assert.Equal("Off", list.Items[1].Text);
+                Assert.True(list.Items[0].Enabled);
+                Assert.False(list.Items[1].Enabled);
+            }
+        }
+
+        [Fact]
+        public void DataSourceControlAppliesTheBindingsSelectable()
+        {
+            var list = Bind(XmlSource(), new HierListItemBinding { DataMember = "item", TextField = "text", Selectable = false });
+            Assert.False(list.Items[0].Selectable);
+            Assert.True(list.Items[0].Enabled);
+        }
+
+        private class PagesProvider : StaticSiteMapProvider
+        {
+            private SiteMapNode _root;
+
+            public override SiteMapNode BuildSiteMap()
+            {
+                if (_root == null)
+                {
+                    _root = new SiteMapNode(this, "home", "/Default.aspx", "Home");
+                    AddNode(_root);
+                    AddNode(new SiteMapNode(this, "one", "/One.aspx", "One"), _root);
+                }
+                return _root;
+            }
+
+            protected override SiteMapNode GetRootNodeCore() { return BuildSiteMap(); }
+
+            // Outside a request there is no user to check.
+            public override bool IsAccessibleToUser(HttpContext context, SiteMapNode node) { return true; }
+        }
+
+        [Fact]
+        public void SiteMapPagesRenderAsLinksToTheirUrls()
+        {
+            var list = Bind(new SiteMapDataSource { ID = "Source", Provider = new PagesProvider() }, null);
+            var html = new StringWriter();
+            list.RenderControl(new HtmlTextWriter(html));
+            Assert.Contains("href=\"/Default.aspx\"", html.ToString());
+            Assert.Contains("href=\"/One.aspx\"", html.ToString());
         }
     }
 }

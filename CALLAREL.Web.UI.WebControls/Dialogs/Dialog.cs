@@ -132,7 +132,8 @@ namespace CALLAREL.Web.UI.WebControls.Dialogs
             }
 
             // This runs after the show check, so a disabled dialog still queues its show script
-            // but renders nothing. Show(title, content) sets Enabled so that it also renders.
+            // but renders nothing. Show(title, content) sets Enabled and Visible so that it also
+            // renders.
             this.Visible = this.Enabled;
         }
 
@@ -168,6 +169,7 @@ namespace CALLAREL.Web.UI.WebControls.Dialogs
             this.Content = content;
             this.Title = title;
             this.Enabled = true;
+            this.Visible = true;
             _partialPostbackShowMode = DialogShowMode.UpdateTitleAndContent;
             ClientStateCollection["show"] = true;
         }

@@ -67,7 +67,7 @@ namespace CALLAREL.Web.UI.WebControls.Dialogs
         {
             // The URL is stored before the base show, so the show arguments pick up the new value.
             this.FrameUrl = frameUrl;
-            base.Show(text, caption);
+            base.Show(caption, text);
         }
 
         #region Properties

@@ -3,6 +3,10 @@
 <html>
 <head>
     <title>Tabs that post back</title>
+    <style type="text/css">
+        .tab { margin-right: 1em; }
+        .tab.selected { font-weight: bold; }
+    </style>
 </head>
 <body>
     <form id="form1" runat="server">
