@@ -209,11 +209,10 @@ namespace CALLAREL.Web.UI.WebControls
             }
             set
             {
-                if (value < 0) {
-                    // The message is raised for any negative value, so -1 can be read back as the
-                    // default but never assigned here; zero is accepted and binds only the root
-                    // level.
-                    throw new ArgumentOutOfRangeException ("MaximumDynamicDisplayLevels", "Maximum depth must be greater than zero or -1 to disable.");
+                if (value < -1) {
+                    // -1, the default, can be assigned again to remove the limit; zero is accepted
+                    // and binds only the root level.
+                    throw new ArgumentOutOfRangeException ("value", "Maximum depth must be greater than zero or -1 to disable.");
                 }
                 
                 ViewState["MaximumDepth"] = value;
@@ -441,6 +440,9 @@ namespace CALLAREL.Web.UI.WebControls
         protected override void PerformDataBinding()
         {
             base.PerformDataBinding ();
+            // Every bind starts again from the first XML element, which replaces the root and
+            // with it the items of an earlier bind.
+            _isRootNode = true;
             
             if (IsTrackingViewState) {
                 ((IStateManager) RootItem).TrackViewState ();
@@ -495,6 +497,7 @@ namespace CALLAREL.Web.UI.WebControls
             }
             // Child controls are rebuilt after every bind so new items get IDs and an owner.
             CreateChildControls ();
+            _dataBound = true;
         }
 
         private void DataBindRecursive(HierListItem node, IHierarchicalEnumerable enumerable)
@@ -522,8 +525,12 @@ namespace CALLAREL.Web.UI.WebControls
                     if (binding != null) {
                         PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(obj);
                         itemText = GetBindingValue (obj, binding, properties, binding.TextField, true);
-                        if (string.IsNullOrEmpty (itemText)) itemText = binding.Text;
-                        if (string.IsNullOrEmpty (binding.FormatString) == false) itemText = string.Format (binding.FormatString, itemText);
+                        // The field's value is formatted in GetBindingValue; only the fixed text
+                        // that stands in for it is formatted here.
+                        if (string.IsNullOrEmpty (itemText)) {
+                            itemText = binding.Text;
+                            if (string.IsNullOrEmpty (binding.FormatString) == false) itemText = string.Format (binding.FormatString, itemText);
+                        }
                         itemValue = GetBindingValue (obj, binding, properties, binding.ValueField, false);
                         if (string.IsNullOrEmpty (itemValue)) itemValue = binding.Value;
                         target = GetBindingValue (obj, binding, properties, binding.TargetField, false);
@@ -583,11 +590,11 @@ namespace CALLAREL.Web.UI.WebControls
                     }
                     
                     child.SetDataItem (hierarchyData.Item);
-                    child.SetDataItem (null);
                     
-                    // Handlers see each item after it is attached to its parent but before its
-                    // children are bound.
+                    // Handlers see each item, with its data item, after it is attached to its
+                    // parent but before its children are bound.
                     OnItemDataBound (new HierItemEventArgs (child));
+                    child.SetDataItem (null);
                     
                     if (hierarchyData.HasChildren) {
                         IHierarchicalEnumerable ien = hierarchyData.GetChildren();
@@ -704,8 +711,7 @@ namespace CALLAREL.Web.UI.WebControls
                     object propValue = prop.GetValue (data);
                     if (propValue != null) {
                         // Only the text field passes localize as true, so only it is formatted
-                        // with FormatString in the current culture. The caller may apply
-                        // FormatString a second time afterwards.
+                        // with FormatString in the current culture, once.
                         if (localize && binding.FormatString.Length > 0) {
                             result = String.Format (CultureInfo.CurrentCulture, binding.FormatString, propValue);
                         }
@@ -765,8 +771,8 @@ namespace CALLAREL.Web.UI.WebControls
         private void SetSelectedItem (HierListItem node, string value)
         {
             // The first item whose value matches, ignoring case, is selected and its subtree is
-            // not searched; other items visited are deselected.
-            if (node.Value.Equals (value, StringComparison.CurrentCultureIgnoreCase)) {
+            // not searched; other items visited, later matches too, are deselected.
+            if (_selectedItem == null && node.Value.Equals (value, StringComparison.CurrentCultureIgnoreCase)) {
                 node.Selected = true;
                 _selectedItem = node;
             }
@@ -797,11 +803,11 @@ namespace CALLAREL.Web.UI.WebControls
         
         protected override object SaveViewState()
         {
-            // Slot 0 holds the base control state and slot 1 the item tree, which is only saved
-            // when items exist.
+            // Slot 0 holds the base control state and slot 1 the item tree, which is saved when
+            // items exist or were cleared or removed after tracking.
             object [] state = new object[2];
             state[0] = base.SaveViewState ();
-            state[1] = (Items.Count > 0) ? ((IStateManager) Items).SaveViewState () : null;
+            state[1] = ((IStateManager) Items).SaveViewState ();
             
             ViewStateEventArgs e = new ViewStateEventArgs (state);
             // When a handler takes the state, an array of two nulls is stored instead, and

@@ -232,15 +232,17 @@ namespace CALLAREL.Web.UI.WebControls {
                 ViewState["visible"] = visible;
 
             bool selected = Selected;
-            // Selected is compared against true, the same value TrackViewState leaves out.
-            if(!selected.Equals((ViewState["selected"] == null) ? true : (bool) ViewState["selected"]))
+            // Selected is compared against false, its default and the value TrackViewState leaves
+            // out.
+            if(!selected.Equals((ViewState["selected"] == null) ? false : (bool) ViewState["selected"]))
                 ViewState["selected"] = selected;
 
             //save the child view state
-            if(Items.Count > 0) {
-                // Child state is stored under "items" only when there are children. With no
-                // children, any earlier "items" entry stays as it was.
-                ViewState["items"] = ((IStateManager) Items).SaveViewState();
+            object items = ((IStateManager) Items).SaveViewState();
+            if(Items.Count > 0 || items != null) {
+                // Child state is stored under "items" when there are children, or when children
+                // were cleared or removed after tracking, so the empty list is restored too.
+                ViewState["items"] = items;
             }
 
             //return the entire view state
@@ -262,7 +264,7 @@ namespace CALLAREL.Web.UI.WebControls {
             if(ToolTip.Length > 0) ViewState["tooltip"] = _toolTip;
             if(!Enabled) ViewState["enabled"] = Enabled;
             if(!Visible) ViewState["visible"] = Visible;
-            if(!Selected) ViewState["selected"] = Selected;
+            if(Selected) ViewState["selected"] = Selected;
 
             //let any child items start tracking their viewstate too
             ((IStateManager) Items).TrackViewState();
@@ -379,7 +381,7 @@ namespace CALLAREL.Web.UI.WebControls {
         [
             Bindable(true),
             Category("Behavior"),
-            DefaultValue(true),
+            DefaultValue(false),
             Themeable(true),
             Description("Whether the item is currently selected.")
         ]
@@ -477,6 +479,16 @@ namespace CALLAREL.Web.UI.WebControls {
         public string Value {
             get { return _value; }
             set { _value = (value != null) ? value : ""; }
+        }
+
+        /// <summary>The data item this item is bound to, while its ItemDataBound event runs.</summary>
+        [
+            Bindable(false),
+            Browsable(false),
+            DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
+        ]
+        public object DataItem {
+            get { return _dataItem; }
         }
 
         //called internally during databinding, captures the data item

@@ -327,9 +327,9 @@ namespace CALLAREL.Web.UI.WebControls
 		/// Gets or sets the data source field to use for the <see cref="HierListItem"/> Selectable property.
 		/// </summary>
 		[
-		Description("MenuItemBinding_SelectableField"),
+		Description("The data source field to use for the item Selectable property."),
 		Category("Databindings"),
-		DefaultValue("The selectable value to apply to the matching list item."),
+		DefaultValue(""),
 		TypeConverter("System.Web.UI.Design.DataSourceViewSchemaConverter, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")
 		]
 		public string SelectableField
@@ -586,13 +586,13 @@ namespace CALLAREL.Web.UI.WebControls
 		{
 			get
 			{
-				// The schema object is kept in the same bag as the other settings, so it is saved
-				// and restored with them.
-				return ViewState["IDataSourceViewSchemaAccessor.DataSourceViewSchema"];
+				// The schema object is kept in a field, apart from the bag, so it is never saved
+				// in view state.
+				return _dataSourceViewSchema;
 			}
 			set
 			{
-				ViewState["IDataSourceViewSchemaAccessor.DataSourceViewSchema"] = value;
+				_dataSourceViewSchema = value;
 			}
 		}
 
@@ -630,6 +630,7 @@ namespace CALLAREL.Web.UI.WebControls
 
 		private bool _isTrackingViewState;
 		private StateBag _viewState;
+		private object _dataSourceViewSchema;
 		#endregion
 	}
 }

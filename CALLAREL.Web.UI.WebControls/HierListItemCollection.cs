@@ -20,8 +20,8 @@ namespace CALLAREL.Web.UI.WebControls
 		private ArrayList _items;
 		private bool _isTrackingViewState;
 		/// <summary>
-		/// Set once items are inserted, removed or cleared while tracking. It stays set after a
-		/// Pair is loaded.
+		/// Set once items are inserted, replaced, removed or cleared while tracking. It stays set
+		/// after a Pair is loaded.
 		/// </summary>
 		private bool _saveAll;
 
@@ -49,7 +49,18 @@ namespace CALLAREL.Web.UI.WebControls
 		{
 			get{ return _items[index]; }
 			// The cast rejects objects that are not HierListItem.
-			set{ _items[index] = (HierListItem) value; }
+			set
+			{
+				_items[index] = (HierListItem) value;
+
+				// A replacement while tracking is tracked itself, and the whole collection is saved,
+				// as after an insert.
+				if (_isTrackingViewState)
+				{
+					((IStateManager) value).TrackViewState();
+					_saveAll = true;
+				}
+			}
 		}
 		/// <summary>
 		/// Adds a HierListItem to the end of the collection
@@ -464,9 +475,9 @@ namespace CALLAREL.Web.UI.WebControls
 		/// </summary>
 		object IStateManager.SaveViewState()
 		{
-			// Insert, RemoveAt or Clear during tracking set _saveAll, because shifted positions
-			// would no longer match saved indexes. Every item is then saved in full, as a Pair of
-			// type codes and item states.
+			// Insert, replacement, RemoveAt or Clear during tracking set _saveAll, because saved
+			// indexes would no longer find the same items. Every item is then saved in full, as a
+			// Pair of type codes and item states.
 			if (_saveAll) 
 			{
 				// The collection has been cleared
@@ -486,15 +497,8 @@ namespace CALLAREL.Web.UI.WebControls
 					itemArray.Add(((IStateManager) item).SaveViewState());
 				}
 
-				// An empty collection saves null, so LoadViewState receives nothing to restore.
-				if (typeArray.Count > 0)
-				{
-					return new Pair(typeArray, itemArray);
-				}
-				else
-				{
-					return null;
-				}
+				// An empty collection saves an empty Pair too, so LoadViewState restores it empty.
+				return new Pair(typeArray, itemArray);
 			}
 			else 
 			{

@@ -103,6 +103,16 @@ namespace Tests
 
     public class DialogShowTests
     {
+        private class RenderedDialog : Dialog
+        {
+            public string Children()
+            {
+                var html = new StringWriter();
+                RenderChildren(new HtmlTextWriter(html));
+                return html.ToString();
+            }
+        }
+
         [Fact]
         public void IFrameDialogShowTakesTheCaptionAsTitleAndTheTextAsBody()
         {
@@ -110,6 +120,15 @@ namespace Tests
             dialog.Show("Body text", "Caption text", "Frame.aspx?x=1");
             Assert.Equal("Caption text", dialog.Title);
             Assert.Equal("Body text", dialog.Content);
+            // Read before its child controls are made, as a data binding may.
+            Assert.Null(dialog.FrameCssClass);
+        }
+
+        [Fact]
+        public void TitlebarCloseButtonIsLeftOutWhenSwitchedOff()
+        {
+            var dialog = new RenderedDialog { ID = "Dialog1", ShowTitlebarCloseButton = false };
+            Assert.DoesNotContain("Dialog1_close_top", dialog.Children());
         }
 
         [Fact]
@@ -126,11 +145,12 @@ namespace Tests
     {
         private const string Xml = "<menu><item text='On' value='on' enabled='true' /><item text='Off' value='off' enabled='false' /></menu>";
 
-        private static HierList Bind(object dataSource, HierListItemBinding binding)
+        private static HierList Bind(object dataSource, HierListItemBinding binding, HierItemClickedHandler itemDataBound = null)
         {
             var page = new Page();
             var list = new HierList { ID = "List" };
             if (binding != null) list.DataBindings.Add(binding);
+            list.ItemDataBound += itemDataBound;
             page.Controls.Add(list);
             if (dataSource is Control)
             {
@@ -172,6 +192,32 @@ namespace Tests
             Assert.True(list.Items[0].Enabled);
         }
 
+        [Fact]
+        public void BindingAgainKeepsOneTreeAndMinusOneLiftsTheDepthLimit()
+        {
+            var document = new XmlDocument();
+            document.LoadXml(Xml);
+            foreach (object source in new object[] { document, XmlSource() })
+            {
+                var list = Bind(source, null);
+                list.DataBind();
+                Assert.Equal(2, list.Items.Count);
+                list.MaximumDepth = -1;
+                Assert.Throws<System.ArgumentOutOfRangeException>("value", () => list.MaximumDepth = -2);
+            }
+        }
+
+        [Fact]
+        public void ItemDataBoundSeesTheDataItemAndTheTextIsFormattedOnce()
+        {
+            var dataItems = new List<object>();
+            var list = Bind(XmlSource(), new HierListItemBinding { DataMember = "item", TextField = "text", FormatString = "Item: {0}" },
+                (sender, e) => dataItems.Add(e.SourceItem.DataItem));
+            Assert.Equal("Item: On", list.Items[0].Text);
+            Assert.Equal(3, dataItems.Count);
+            Assert.All(dataItems, item => Assert.IsAssignableFrom<XmlElement>(item));
+        }
+
         private class PagesProvider : StaticSiteMapProvider
         {
             private SiteMapNode _root;
@@ -201,6 +247,54 @@ namespace Tests
             list.RenderControl(new HtmlTextWriter(html));
             Assert.Contains("href=\"/Default.aspx\"", html.ToString());
             Assert.Contains("href=\"/One.aspx\"", html.ToString());
+        }
+    }
+
+    public class HierListViewStateTests
+    {
+        private class StateList : HierList
+        {
+            public void Track() { TrackViewState(); }
+
+            public object Save() { return SaveViewState(); }
+
+            public void Load(object state) { LoadViewState(state); }
+        }
+
+        /// <summary>
+        /// A list with items declared in markup, tracking view state as after Init.
+        /// </summary>
+        private static StateList Declared()
+        {
+            var list = new StateList();
+            var fruit = new HierListItem { Text = "Fruit", Value = "fruit" };
+            fruit.Items.Add(new HierListItem { Text = "Apple", Value = "apple" });
+            list.Items.Add(fruit);
+            list.Items.Add(new HierListItem { Text = "Leek", Value = "leek" });
+            list.Track();
+            return list;
+        }
+
+        /// <summary>
+        /// Changes a declared list after tracking, and loads what it saved into a list declared
+        /// the same way, as the next request does.
+        /// </summary>
+        private static StateList PostedBack(System.Action<StateList> change)
+        {
+            var list = Declared();
+            change(list);
+            var copy = Declared();
+            copy.Load(list.Save());
+            return copy;
+        }
+
+        [Fact]
+        public void PostbackKeepsSelectionsAndClearsMadeAfterTracking()
+        {
+            Assert.Equal("leek", PostedBack(list => list.SelectedValue = "leek").SelectedValue);
+            Assert.Equal("pear", PostedBack(list => list.Items.Add(new HierListItem { Text = "Pear", Value = "pear", Selected = true })).SelectedValue);
+            Assert.Empty(PostedBack(list => list.Items[0].Items.Clear()).Items[0].Items);
+            Assert.Empty(PostedBack(list => list.Items.Clear()).Items);
         }
     }
 }

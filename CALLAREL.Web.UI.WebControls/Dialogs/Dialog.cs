@@ -957,8 +957,9 @@ namespace CALLAREL.Web.UI.WebControls.Dialogs
         #region Client State Loading....
         /// <summary>
         /// Parses the flat object written by SaveClientState. It has no nesting and no escapes.
-        /// Each pair is split on ':' and on ',', so a value holding either character is cut at that
-        /// point. Pairs without a ':' are skipped.
+        /// Pairs are split on ',', so a value holding one is cut at that point, and each pair at
+        /// its first ':', so a value such as a time keeps its colons. Pairs without a ':' are
+        /// skipped.
         /// </summary>
         protected override void LoadClientState(string clientState)
         {
@@ -969,7 +970,7 @@ namespace CALLAREL.Web.UI.WebControls.Dialogs
 
             foreach (string property in clientState.Split(','))
             {
-                string[] propertyData = property.Split(':');
+                string[] propertyData = property.Split(new char[] { ':' }, 2);
                 if (propertyData.Length > 1)
                 {
                     propertyData[0] = propertyData[0].Trim();
@@ -1137,10 +1138,9 @@ namespace CALLAREL.Web.UI.WebControls.Dialogs
 
             showCodeFormat = string.Format(showCodeFormat, this.ClientID, titleArg, contentArg, additionalArgString);
 
-            string scriptKey = string.Format("{0}_ShowCode", this.ID);
-            // The key is built from ID, not ClientID. Two dialogs with the same ID in different
-            // naming containers therefore share one key, and only the first registration takes
-            // effect.
+            string scriptKey = string.Format("{0}_ShowCode", this.ClientID);
+            // The key is built from ClientID, so two dialogs with the same ID in different naming
+            // containers each register their own show script.
             ScriptManager.RegisterStartupScript(this.Page, typeof(Page), scriptKey, showCodeFormat, true);
             
         }

@@ -84,8 +84,9 @@ namespace CALLAREL.Web.UI.WebControls.Dialogs
         {
             get
             {
-                // Reading this before child controls exist throws a NullReferenceException,
-                // because only the setter ensures the frame has been created.
+                // The frame is created here as in the setter, so the class can be read before
+                // child controls exist.
+                this.EnsureChildControls();
                 return _iframe.Attributes["class"];
             }
             set
